@@ -9,8 +9,8 @@ namespace CardioTracker {
 	/// </summary>
 	public class SavedWorkouts : MonoBehaviour {
 
-        private const string ROUTINE_FILE = "routines.dat";
-        private const string WORKOUT_FILE = "workouts.dat";
+        private const string ROUTINE_FILE = "/routines.dat";
+        private const string WORKOUT_FILE = "/workouts.dat";
 
         List<Routine> m_routineList;
         List<Workout> m_workoutList;
@@ -47,8 +47,8 @@ namespace CardioTracker {
             }
 
             BinaryFormatter bf = new BinaryFormatter();
-            // Every access builds the path the same way, by plain concatenation; it must stay
-            // identical in all methods or saved files are no longer found.
+            // Every access builds the path the same way, the data folder then "/" and the file
+            // name; it must stay identical in all methods or saved files are no longer found.
             FileStream file = File.Open(Application.persistentDataPath + ROUTINE_FILE, FileMode.OpenOrCreate);
             m_routineList = new List<Routine>();
 
