@@ -32,8 +32,8 @@ public class PurchaseManager : MonoBehaviour {
     private static GameObject purchaseManagerGlobal = null;
 
     /// <summary>
-    /// Makes sure the onBillerReady handler is added and Unibill initialisation is started only
-    /// once, even though reInitialize runs again on every resume.
+    /// Makes sure the onBillerReady handler is added only once, even though reInitialize runs
+    /// again on every resume.
     /// </summary>
     static bool didInit = false;
 
@@ -115,6 +115,7 @@ public class PurchaseManager : MonoBehaviour {
                     }
                     instance.purchasesEnabled = true;
                 };
+            }
 
                 // If Unibill is already initialised, purchases are enabled at once; otherwise
                 // Initialise runs after 3 s and onBillerReady enables them.
@@ -124,7 +125,6 @@ public class PurchaseManager : MonoBehaviour {
                 } else {
                     instance.StartCoroutine(instance.initUnibillerWithDelay(3.0f));
                 }
-            }
         }
     }
 
