@@ -61,6 +61,7 @@ public static class SocialManager {
             elapsedTime++;
             if (elapsedTime > (4 * 10)) {
                 Debug.Log("Screenshot took to long to create...");
+                shareComplete(false);
                 yield break;
             }
         }

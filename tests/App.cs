@@ -34,6 +34,7 @@ namespace CardioTracker.Tests {
 			}
 			typeof(PurchaseManager).GetField("didInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 			Unibiller.AnswerPaidForTests(false);
+			Application.capturesFailForTests = false;
 			UnityEngine.Screen.width = 720;
 			UnityEngine.Screen.height = 1280;
 			Application.persistentDataPath = dataPath ?? Directory.CreateTempSubdirectory().FullName;

@@ -32,6 +32,19 @@ namespace CardioTracker.Tests {
 		}
 
 		[Fact]
+		public void AfterASceneChangeOnlyTheNewEditorAnswersAnActionRow() {
+			App.Start();
+			App.Do("tap m_homeScreenPanel ShowRoutineList", "tap m_homeScreenPanel AddButtonClicked", "tap m_routinePanel ConfirmExit");
+			UnityEngine.Object.Destroy(Example.Host.Find("UIRoot"));
+			UnityEngine.Engine.Advance(0);
+			EventManager.ClearEvents();
+			Example.Scene.Build();
+			string screen = App.Do("tap m_homeScreenPanel ShowRoutineList", "tap 00Warm-Up EditRoutine", "tap m_grid/00 EditExercise");
+			Assert.Contains("m_tabLabel = Edit Action", screen);
+			Assert.DoesNotContain("Exception", App.Log.ToString());
+		}
+
+		[Fact]
 		public void EditedRoutineReplacesTheOldOneInItsPlace() {
 			App.Start();
 			App.Do("tap m_homeScreenPanel ShowRoutineList", "tap 01Cooldown EditRoutine", "type m_routineName = Stretch",

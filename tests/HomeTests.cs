@@ -22,6 +22,24 @@ namespace CardioTracker.Tests {
 		}
 
 		[Fact]
+		public void UnreadableOrShortSavesStillStartWithUsableLists() {
+			string dir = Directory.CreateTempSubdirectory().FullName;
+			File.WriteAllText(Path.Combine(dir, "routines.dat"), "not a save");
+			File.WriteAllText(Path.Combine(dir, "workouts.dat"), "not a save");
+			string screen = App.Start(dir);
+			Assert.Contains("m_grid/01Sprints/m_time = 25:30", screen);
+			Assert.Equal(4, SavedWorkouts.GetRoutineList().Count);
+
+			App.Do("tap m_homeScreenPanel ShowRoutineList", "tap 01Cooldown DelteButtonPressed", "tap AlertBox ButtonPressed 0");
+			File.Delete(Path.Combine(dir, "workouts.dat"));
+			App.Start(dir);
+			Assert.Empty(SavedWorkouts.GetWorkoutList());
+			Assert.True(File.Exists(Path.Combine(dir, "workouts.dat")));
+			screen = App.Do("tap m_homeScreenPanel ShowRoutineList");
+			Assert.Contains("m_grid/02Sprint HIIT", screen);
+		}
+
+		[Fact]
 		public void TabsListRoutinesAndWorkouts() {
 			App.Start();
 			string screen = App.Do("tap m_homeScreenPanel ShowRoutineList");

@@ -145,6 +145,11 @@ namespace CardioTracker.Tests {
 			Assert.Contains("Event: ShareComplete", App.Log.ToString());
 			Assert.True(button.enabled);
 
+			Application.capturesFailForTests = true;
+			App.Do("tap ShareButton ShareScreenShot", "wait 6");
+			Assert.Contains("Share complete: False", App.Log.ToString());
+			Assert.True(button.enabled);
+
 			SocialManager.ShareURL("Try this timer", "https://www.vendor.example");
 			Assert.Contains("text \"Try this timer\", subject \"https://www.vendor.example\"", App.Log.ToString());
 		}

@@ -160,7 +160,7 @@ namespace CardioTracker {
 		/// </summary>
 		public static void ClearEvents ()
 		{
-			// This drops every subscriber of the listed events. A handler that subscribed in Awake
+			// This drops every subscriber of every event. A handler that subscribed in Awake
 			// has to subscribe again before it receives them.
 			ShowHomeScreen = null;
 			ShowWorkoutScreen = null;	
@@ -170,7 +170,13 @@ namespace CardioTracker {
 			DeleteAction = null;
 			ShowRoutineScreen = null;
 			EditWorkout = null;
-			ShowWorkoutScreen = null;
+			EditAction = null;
+			LaunchWorkout = null;
+			DeleteWorkout = null;
+			AddRoutineToWorkout = null;
+			RemoveRoutineFromWorkout = null;
+			ShowTimerScreen = null;
+			OrientationChange = null;
 		}
 	}
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace CardioTracker {
@@ -133,19 +134,21 @@ namespace CardioTracker {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + WORKOUT_FILE, FileMode.OpenOrCreate);
             m_workoutList = new List<Workout>();
-            Workout wout = new Workout("Light Jog");
             // Indexes depend on the order above: 0 Warm-Up, 1 Cooldown, 2 Light Jog, 3 Sprint
-            // HIIT.
-            wout.AddRoutine(m_routineList[0]);
-            wout.AddRoutine(m_routineList[2]);
-            wout.AddRoutine(m_routineList[1]);
-            m_workoutList.Add(wout);
+            // HIIT. A saved list of fewer than four routines gets no default workouts.
+            if (m_routineList.Count >= 4) {
+                Workout wout = new Workout("Light Jog");
+                wout.AddRoutine(m_routineList[0]);
+                wout.AddRoutine(m_routineList[2]);
+                wout.AddRoutine(m_routineList[1]);
+                m_workoutList.Add(wout);
 
-            wout = new Workout("Sprints");
-            wout.AddRoutine(m_routineList[0]);
-            wout.AddRoutine(m_routineList[3]);
-            wout.AddRoutine(m_routineList[1]);
-            m_workoutList.Add(wout);
+                wout = new Workout("Sprints");
+                wout.AddRoutine(m_routineList[0]);
+                wout.AddRoutine(m_routineList[3]);
+                wout.AddRoutine(m_routineList[1]);
+                m_workoutList.Add(wout);
+            }
 
             bf.Serialize(file, m_workoutList.ToArray());
             file.Close();
@@ -270,8 +273,15 @@ namespace CardioTracker {
             if (File.Exists(Application.persistentDataPath + ROUTINE_FILE)) {
                 BinaryFormatter bf = new BinaryFormatter();
                 FileStream file = File.Open(Application.persistentDataPath + ROUTINE_FILE, FileMode.Open);
-                Routine[] rowoRt = (Routine[])bf.Deserialize(file);
-                m_routineList = new List<Routine>(rowoRt);
+                try {
+                    Routine[] rowoRt = (Routine[])bf.Deserialize(file);
+                    m_routineList = new List<Routine>(rowoRt);
+                } catch (SerializationException) {
+                    // A file that can't be read, corrupt or from an older class layout, is closed
+                    // and replaced by the defaults, as a missing one is.
+                    file.Close();
+                    LoadDefaultRoutines();
+                }
                 file.Close();
             } else {
                 Debug.Log("Saving Default Routines");
@@ -285,13 +295,19 @@ namespace CardioTracker {
             if (File.Exists(Application.persistentDataPath + WORKOUT_FILE)) {
                 BinaryFormatter bf = new BinaryFormatter();
                 FileStream file = File.Open(Application.persistentDataPath + WORKOUT_FILE, FileMode.Open);
-                Workout[] rowo = (Workout[])bf.Deserialize(file);
-                m_workoutList = new List<Workout>(rowo);
+                try {
+                    Workout[] rowo = (Workout[])bf.Deserialize(file);
+                    m_workoutList = new List<Workout>(rowo);
+                } catch (SerializationException) {
+                    // Unreadable, as for the routines above.
+                    file.Close();
+                    LoadDefaultWorkouts();
+                }
                 file.Close();
             } else {
                 Debug.Log("Saving Default Workout");
-                // LoadDefaultWorkouts needs at least four routines in m_routineList; that holds
-                // after the defaults but not always for a routine list loaded from the file.
+                // LoadDefaultWorkouts builds the defaults from m_routineList[0] to [3], or writes an
+                // empty list when a routine list loaded from the file is shorter.
                 LoadDefaultWorkouts();
             }
         }

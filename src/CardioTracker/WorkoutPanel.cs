@@ -67,7 +67,7 @@ namespace CardioTracker
 				}
 				
 				PopulateGrid(m_wkRoutineList);
-				NGUITools.SetActive(m_emptyListInstructions.gameObject, false);
+				NGUITools.SetActive(m_emptyListInstructions.gameObject, m_wkRoutineList.Count == 0);
 			}
 			else {
 				InitNew();

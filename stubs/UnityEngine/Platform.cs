@@ -42,9 +42,15 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
+		/// Set only by a test, to play a phone that never writes the capture.
+		/// </summary>
+		public static bool capturesFailForTests { get; set; }
+
+		/// <summary>
 		/// With no renderer, the capture is a blank one-pixel PNG written under persistentDataPath.
 		/// </summary>
 		public static void CaptureScreenshot(string filename) {
+			if (capturesFailForTests) return;
 			File.WriteAllBytes(Path.Combine(persistentDataPath, filename),
 				Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII="));
 		}
