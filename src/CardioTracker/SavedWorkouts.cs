@@ -274,8 +274,8 @@ namespace CardioTracker {
                 BinaryFormatter bf = new BinaryFormatter();
                 FileStream file = File.Open(Application.persistentDataPath + ROUTINE_FILE, FileMode.Open);
                 try {
-                    Routine[] rowoRt = (Routine[])bf.Deserialize(file);
-                    m_routineList = new List<Routine>(rowoRt);
+                    Routine[] routines = (Routine[])bf.Deserialize(file);
+                    m_routineList = new List<Routine>(routines);
                 } catch (SerializationException) {
                     // A file that can't be read, corrupt or from an older class layout, is closed
                     // and replaced by the defaults, as a missing one is.
@@ -296,8 +296,8 @@ namespace CardioTracker {
                 BinaryFormatter bf = new BinaryFormatter();
                 FileStream file = File.Open(Application.persistentDataPath + WORKOUT_FILE, FileMode.Open);
                 try {
-                    Workout[] rowo = (Workout[])bf.Deserialize(file);
-                    m_workoutList = new List<Workout>(rowo);
+                    Workout[] workouts = (Workout[])bf.Deserialize(file);
+                    m_workoutList = new List<Workout>(workouts);
                 } catch (SerializationException) {
                     // Unreadable, as for the routines above.
                     file.Close();
