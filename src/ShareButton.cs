@@ -60,7 +60,7 @@ public class ShareButton : MonoBehaviour {
 
 
     IEnumerator timeout(int seconds) {
-        yield return new WaitForSeconds((float)seconds);
+        yield return new WaitForSeconds(seconds);
         if (isSharing) {
             shareComplete(false);
         }

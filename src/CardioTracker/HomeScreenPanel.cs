@@ -143,8 +143,8 @@ namespace CardioTracker {
 			m_routineButton.defaultColor = new Color( 0, 0, 0, 85.0f/255.0f );
 			m_workoutButton.defaultColor = new Color( 107.0f/255.0f, 107.0f/255.0f, 107.0f/255.0f, 1 );
 			
-			m_routineLabel.color = new Color( 69.0f/255.0f, 255.0f/255.0f, 147.0f/255.0f, 1 );;
-			m_workoutLabel.color = new Color( 208.0f/255.0f, 208.0f/255.0f, 208.0f/255.0f, 1 );;
+			m_routineLabel.color = new Color( 69.0f/255.0f, 255.0f/255.0f, 147.0f/255.0f, 1 );
+			m_workoutLabel.color = new Color( 208.0f/255.0f, 208.0f/255.0f, 208.0f/255.0f, 1 );
 			
 			m_isShowingRoutines = true;
 		}

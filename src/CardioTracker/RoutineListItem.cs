@@ -35,8 +35,8 @@ namespace CardioTracker {
         public void SetRoutineTime(int t) {
             // Seconds as mm:ss, e.g. 1170 gives "19:30"; minutes are not capped, so 3600 shows
             // "60:00".
-            int min = Mathf.FloorToInt((float)t / 60f);
-            int s = Mathf.FloorToInt((float)t) % 60;
+            int min = Mathf.FloorToInt(t / 60f);
+            int s = Mathf.FloorToInt(t) % 60;
 			
             m_time.text = min.ToString("00") + ":" + s.ToString("00");
         }

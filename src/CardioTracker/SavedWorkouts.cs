@@ -172,7 +172,7 @@ namespace CardioTracker {
         public static Routine GetRoutineFromName(string name) {
 
             for (int i = 0; i < m_instance.m_routineList.Count; i++) {
-                if (m_instance.m_routineList[i].Name.Equals((name))) {
+                if (m_instance.m_routineList[i].Name.Equals(name)) {
                     return m_instance.m_routineList[i];
                 }
             }

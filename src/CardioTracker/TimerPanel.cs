@@ -289,7 +289,7 @@ namespace CardioTracker
 			int sec = Mathf.FloorToInt(m_workoutElapsedTime) % 60;
 			m_timeElapsedLabel.text = min.ToString ("00")+":"+sec.ToString("00");
 			
-			float rem = (float)m_workoutTotalTime - m_workoutElapsedTime;
+			float rem = m_workoutTotalTime - m_workoutElapsedTime;
 			// Remaining seconds round up, so 0.3 s shows 00:01. The 0.01 keeps exact minutes
 			// right: 120.0 gives min 1, sec 0, then the bump makes 02:00 instead of 03:00.
 			min = Mathf.FloorToInt((rem - 0.01f) / 60f);
@@ -304,10 +304,10 @@ namespace CardioTracker
 				min ++;
 			}
 			m_timeRemainingLabel.text = min.ToString ("00")+":"+sec.ToString("00");
-			m_progressBar.value = (float)m_workoutElapsedTime / (float)m_workoutTotalTime;
+			m_progressBar.value = m_workoutElapsedTime / m_workoutTotalTime;
 			
 			
-			rem = (float)m_exerciseTotalTime - m_exerciseElapsedTime;
+			rem = m_exerciseTotalTime - m_exerciseElapsedTime;
 			min = Mathf.FloorToInt((rem - 0.01f) / 60f);
 			if(min < 0) {
 				min = 0;

@@ -31,8 +31,8 @@ namespace CardioTracker
 		public void SetWorkoutTime(int t) {
 			// Shown as mm:ss. For example, 125 gives 02:05.
 			int min = Mathf.FloorToInt(t / 60f);
-			int sec = Mathf.FloorToInt((float)t) % 60;
-			m_time.text = min.ToString ("00")+":"+sec.ToString("00");;
+			int sec = Mathf.FloorToInt(t) % 60;
+			m_time.text = min.ToString ("00")+":"+sec.ToString("00");
 		}
 		
 		

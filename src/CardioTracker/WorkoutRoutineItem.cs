@@ -34,7 +34,7 @@ namespace CardioTracker
 		}
 		public void SetRoutineTime(int t) {
 			int min = Mathf.FloorToInt(t / 60f);
-			int sec = Mathf.FloorToInt((float)t) % 60;
+			int sec = Mathf.FloorToInt(t) % 60;
 			m_time.text = min.ToString ("00")+":"+sec.ToString("00");
 		}
 		/// <summary>
