@@ -35,8 +35,8 @@ namespace CardioTracker {
             EventManager.ShowTimerScreen += ShowTimerPanel;
 
 
-            // -1 is SleepTimeout.NeverSleep, which keeps the screen on.
-            Screen.sleepTimeout = -1;
+            // Keeps the screen on.
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
             //Turn off all panels
             HideAllPanels();

@@ -15,6 +15,10 @@ namespace UnityEngine {
 		AutoRotation,
 	}
 
+	public static class SleepTimeout {
+		public const int NeverSleep = -1;
+	}
+
 	/// <summary>
 	/// A phone held upright; a host sets width and height to turn it.
 	/// </summary>
