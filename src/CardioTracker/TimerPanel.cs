@@ -39,7 +39,7 @@ namespace CardioTracker
 		
 		// Use this for initialization
 		private void Awake () {
-			EventManager.OrientationChange += new EventManager.OrientationChangeDelegate(OrientationChange);
+			EventManager.OrientationChange += OrientationChange;
 		}
 		
 		private void Start() {

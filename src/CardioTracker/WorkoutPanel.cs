@@ -28,8 +28,8 @@ namespace CardioTracker
 		
 		// Use this for initialization
 		void Start () {
-			EventManager.AddRoutineToWorkout += new EventManager.AddRoutineToWorkoutDelegate(AddRoutineToWorkout);
-			EventManager.RemoveRoutineFromWorkout += new EventManager.RemoveRoutineFromWorkoutDelegate(RemoveRoutineFromWorkout);
+			EventManager.AddRoutineToWorkout += AddRoutineToWorkout;
+			EventManager.RemoveRoutineFromWorkout += RemoveRoutineFromWorkout;
 		}
 		
 		// Update is called once per frame
